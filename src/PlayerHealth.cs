@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayerHealth : MonoBehaviour {
+
+	public float health;
+
+	public void giveDamage(float damageToGive){
+		health -= damageToGive;
+		// At no health left the object is destroyed, which ReloadLevel waits for.
+		if(health <= 0){
+			Destroy (gameObject);
+		}
+	}
+}
