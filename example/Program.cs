@@ -83,11 +83,13 @@ public static class Program {
 		var thing = Place(typeof(T).Name, x, y, 0.5f, 0.5f);
 		bool homing = typeof(T).GetField("rotationSpeed") != null;
 		if (homing) thing.AddComponent<Rigidbody2D>();
-		if (typeof(T) == typeof(Projectile)) thing.AddComponent<AudioSource>();
 		dynamic shot = thing.AddComponent<T>();
 		(shot.speed, shot.damageToGive, shot.impactEffect) = (speed, 10, impact);
 		if (homing) shot.rotationSpeed = 90;
-		if (shot is Projectile) shot.bounceSound = new AudioClip { name = "Bounce" };
+		if (shot is Projectile) {
+			thing.AddComponent<AudioSource>();
+			shot.bounceSound = new AudioClip { name = "Bounce" };
+		}
 		return shot;
 	}
 }
