@@ -7,6 +7,7 @@ public class ReloadLevel : MonoBehaviour {
 
 	public GameObject player1;
 	public GameObject player2;
+	bool reloading;
 
 
 	// Use this for initialization
@@ -17,7 +18,8 @@ public class ReloadLevel : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Destroyed Unity objects compare equal to null, so this holds once both players are gone.
-		if(player1 == null && player2 == null){
+		if(player1 == null && player2 == null && !reloading){
+			reloading = true;
 			RespawnPlayer();
 		}
 	}

@@ -6,6 +6,7 @@ public class Victory : MonoBehaviour {
 	public float respawnDelay;
 	public GameObject enemy;
 	public string level;
+	bool won;
 
 
 	// Use this for initialization
@@ -16,7 +17,8 @@ public class Victory : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// A destroyed boss compares equal to null, which counts as a win.
-		if(enemy == null ){
+		if(enemy == null && !won){
+			won = true;
 			YouWin();
 		}
 	}
