@@ -13,7 +13,7 @@ public class Projectile4 : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Homes on whichever Controller object is found first. If the boss starts to the left, the
+		// Homes on whichever Controller object is found first. If the player starts to the left, the
 		// spin is mirrored.
 		if(FindObjectOfType<Controller>() != null){
 			player = FindObjectOfType<Controller>();
