@@ -7,13 +7,13 @@ using static Program;
 // The engine's state is shared: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
 
 	readonly StringWriter seen = new StringWriter();
 	readonly GameObject impact;
 	int built;
 
-	public JobTests() {
+	public GameTests() {
 		Console.SetOut(seen);
 		Engine.Play(("Arena", () => built++), ("Stage 2", () => { }));
 		impact = new GameObject("Impact");
